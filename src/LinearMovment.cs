@@ -24,6 +24,6 @@ public class LinearMovment : MonoBehaviour
         if (float.MinValue < diff.magnitude && diff.magnitude < float.MaxValue) {
             transform.position += diff;
         }
-        before = transform.position;
+        before = target.position;
     }
 }
