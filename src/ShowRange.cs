@@ -13,6 +13,7 @@ public class ShowRange : MonoBehaviour {
     public Transform target;
     public float fontSize;
     public string endAnimation;
+    private bool stopped;
 
     private
     void Start() {
@@ -28,9 +29,9 @@ public class ShowRange : MonoBehaviour {
         guiText.fontSize = (int)fontSize;
 
         if (target.GetComponent(typeof(Joint)) == null) {
-            // Speed under 0.01 counts as stopped. This stays true every frame, so the coroutine is
-            // started again on each one until the scene changes.
-            if (Mathf.FloorToInt(target.rigidbody.velocity.magnitude * Mathf.Pow(10, 2)) <= 0) {
+            // Speed under 0.01 counts as stopped; the round ends once.
+            if (!stopped && Mathf.FloorToInt(target.rigidbody.velocity.magnitude * Mathf.Pow(10, 2)) <= 0) {
+                stopped = true;
                 animation.Play ();
                 StartCoroutine(ShiftResult());
             }

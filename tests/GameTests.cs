@@ -82,6 +82,7 @@ public class GameTests
         Assert.True(Find<Animation>().isPlaying);
         Play("200");
         Assert.Equal("swing", Application.loadedLevelName);
+        Assert.Single(Engine.routines);
         Play("60");
         Assert.Equal($"Rank2:{z:0.00}M (red)", GUI.drawn[1]);
         // Second: the rest shift down and 1 falls off.
